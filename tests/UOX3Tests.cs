@@ -1,0 +1,147 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using GumpStudio;
+using GumpStudio.Elements;
+using Ultima;
+using Xunit;
+
+public class UOX3Tests
+{
+    [Fact]
+    public void PluginInfoNamesTheFormatAndItsVersion()
+    {
+        UOX3 plugin = new UOX3();
+
+        Assert.Equal("UOX3", plugin.Name);
+        Assert.Equal("1.0", plugin.GetPluginInfo().Version);
+    }
+
+    [Fact]
+    public void ExportWritesEachPageElementFlagAndCallback()
+    {
+        DesignerForm df = Program.Design();
+        ((GroupElement)df.Stacks[1]).Elements.Add(new ButtonElement { Location = new Point(200, 170), NormalID = 4017, Param = 6, Code = "x" });
+        new UOX3().Load(df);
+
+        Assert.Equal(Script, File.ReadAllText(Export(df, "Save")));
+
+        // The flags that are not allowed are written live, and a second export lists its items once.
+        df.GumpProperties.Closeable = df.GumpProperties.Disposeable = df.GumpProperties.Moveable = false;
+        string flagged = Script.Replace("//\tmyGump.NoClose", "\tmyGump.NoClose").Replace("//\tmyGump.Dispose", "\tmyGump.Dispose").Replace("//\tmyGump.NoMove", "\tmyGump.NoMove");
+        Assert.Equal(flagged, File.ReadAllText(Export(df, "Save")));
+    }
+
+    [Fact]
+    public void ExportWithoutCallbackItemsOrWithCancelledDialog()
+    {
+        DesignerForm df = new DesignerForm();
+        GroupElement page = new GroupElement();
+        page.Elements.Add(new LabelElement { Text = "Hi", Hue = new Hue(5) });
+        df.Stacks.Add(page);
+        new UOX3().Load(df);
+
+        string text = File.ReadAllText(Export(df, "Save"));
+        Assert.EndsWith("}\n//\t\t***** No Callback Items *****\n\n\n", text);
+        Assert.DoesNotContain("onGumpPress", text);
+
+        Assert.False(File.Exists(Export(df, "Cancel")));
+    }
+
+    // Picks Misc > UOX3 Exporter; in the save dialog types a new file name and clicks the button.
+    static string Export(DesignerForm df, string button)
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".js");
+        Timer timer = new Timer { Interval = 100 };
+        timer.Tick += delegate
+        {
+            foreach (Form dialog in Application.OpenForms)
+            {
+                Button click = Find<Button>(dialog, b => b.Text == button);
+                ComboBox name = Find<ComboBox>(dialog, c => c.GetType() == typeof(ComboBox) && c.Text == "");
+                if (click == null || name == null)
+                    continue;
+                timer.Stop();
+                name.Text = file;
+                click.PerformClick();
+                return;
+            }
+        };
+        timer.Start();
+        foreach (MenuItem item in df.mnuMisc.MenuItems)
+            if (item.Text == "UOX3 Exporter")
+                item.PerformClick();
+        return file;
+    }
+
+    static T Find<T>(Control parent, Predicate<T> match) where T : Control
+    {
+        foreach (Control c in parent.Controls)
+        {
+            T found = c is T && match((T)c) ? (T)c : Find(c, match);
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
+    const string Script = @"function showGump(myChar, mySock)
+{
+	var myGump = new Gump;
+	myGump.AddPage( 0 );
+	myGump.AddBackground( 0, 0, 300, 200, 9200 );
+	myGump.AddCheckerTrans( 10, 10, 280, 30 );
+	myGump.AddText( 20, 15, 1153, ""Welcome"" );
+	myGump.AddGump( 20, 50, 100 );
+	myGump.AddTiledGump( 60, 50, 40, 20, 2624 );
+	myGump.AddPicture( 110, 50, 3823 );
+	myGump.AddHTMLGump( 20, 80, 200, 40, 1, 0, ""<b>Hello</b>"" );
+	myGump.AddXMFHTMLGump( 20, 130, 200, 20, 1011036, 0, 1 );
+	myGump.AddButton( 240, 170, 4005, 0, 1, 0 );
+	myGump.AddPage( 1 );
+	myGump.AddCheckbox( 20, 20, 210, 1, 2 );
+	myGump.AddRadio( 20, 50, 208, 0, 3 );
+	myGump.AddTextEntry( 20, 80, 150, 20, 0, 4, 0, ""name"" );
+	myGump.AddButton( 240, 170, 4023, 1, 0, 5 );
+	myGump.AddButton( 200, 170, 4017, 1, 0, 6 );
+//	myGump.NoClose();
+//	myGump.Dispose();
+//	myGump.NoMove();
+//	myGump.NoResize();
+	myGump.Send( mySock );
+	myGump.Free();
+}
+
+
+
+
+// CheckBox ID: 2 Page: 1
+// RadioButton ID: 3 Page: 1
+// TextEntry ID: 4 Page: 1
+// Button ID: 5 Page: 1
+// Button ID: 6 Page: 1
+
+
+
+
+
+
+function onGumpPress( pSock, pButton, gumpData )
+{
+	switch ( pButton )
+	{
+
+		case 5: // Button: 5 Page: 1
+			pSock.SysMessage( ""Saved"" );
+			pSock.CloseGump();
+		break;
+		case 6: // Button: 6 Page: 1
+		break;
+		default:
+		break;
+	}
+}
+
+";
+}
