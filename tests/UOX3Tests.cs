@@ -25,12 +25,12 @@ public class UOX3Tests
         ((GroupElement)df.Stacks[1]).Elements.Add(new ButtonElement { Location = new Point(200, 170), NormalID = 4017, Param = 6, Code = "x" });
         new UOX3().Load(df);
 
-        Assert.Equal(Script, File.ReadAllText(Export(df, "Save")));
+        Assert.Equal(Script, Export(df, "Save"));
 
         // The flags that are not allowed are written live, and a second export lists its items once.
         df.GumpProperties.Closeable = df.GumpProperties.Disposeable = df.GumpProperties.Moveable = false;
         string flagged = Script.Replace("//\tmyGump.NoClose", "\tmyGump.NoClose").Replace("//\tmyGump.Dispose", "\tmyGump.Dispose").Replace("//\tmyGump.NoMove", "\tmyGump.NoMove");
-        Assert.Equal(flagged, File.ReadAllText(Export(df, "Save")));
+        Assert.Equal(flagged, Export(df, "Save"));
     }
 
     [Fact]
@@ -42,14 +42,15 @@ public class UOX3Tests
         df.Stacks.Add(page);
         new UOX3().Load(df);
 
-        string text = File.ReadAllText(Export(df, "Save"));
+        string text = Export(df, "Save");
         Assert.EndsWith("}\n//\t\t***** No Callback Items *****\n\n\n", text);
         Assert.DoesNotContain("onGumpPress", text);
 
-        Assert.False(File.Exists(Export(df, "Cancel")));
+        Assert.Null(Export(df, "Cancel"));
     }
 
-    // Picks Misc > UOX3 Exporter; in the save dialog types a new file name and clicks the button.
+    // Picks Misc > UOX3 Exporter, types a new file name in the save dialog and clicks the button;
+    // returns what was written there, or null when nothing was.
     static string Export(DesignerForm df, string button)
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".js");
@@ -72,7 +73,11 @@ public class UOX3Tests
         foreach (MenuItem item in df.mnuMisc.MenuItems)
             if (item.Text == "UOX3 Exporter")
                 item.PerformClick();
-        return file;
+        if (!File.Exists(file))
+            return null;
+        string text = File.ReadAllText(file);
+        File.Delete(file);
+        return text;
     }
 
     static T Find<T>(Control parent, Predicate<T> match) where T : Control
