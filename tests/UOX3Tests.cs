@@ -22,7 +22,12 @@ public class UOX3Tests
     public void ExportWritesEachPageElementFlagAndCallback()
     {
         DesignerForm df = Program.Design();
-        ((GroupElement)df.Stacks[1]).Elements.Add(new ButtonElement { Location = new Point(200, 170), NormalID = 4017, Param = 6, Code = "x" });
+        // Quotes, a backslash and line breaks in text are escaped in its string literal.
+        ((GroupElement)df.Stacks[1]).Elements.AddRange(new BaseElement[] {
+            new ButtonElement { Location = new Point(200, 170), NormalID = 4017, Param = 6, Code = "x" },
+            new LabelElement { Location = new Point(20, 110), Text = "Say \"hi\"\r\nC:\\", Hue = new Hue(0) },
+            new TextEntryElement { Location = new Point(20, 130), Width = 150, Height = 20, Hue = new Hue(0), InitialText = "\"a\"", ID = 7 },
+            new HTMLElement { Location = new Point(20, 150), Width = 200, Height = 20, HTML = "<a href=\"x\">\nb</a>" } });
         new UOX3().Load(df);
 
         Assert.Equal(Script, Export(df, "Save"));
@@ -110,6 +115,9 @@ public class UOX3Tests
 	myGump.AddTextEntry( 20, 80, 150, 20, 0, 4, 0, ""name"" );
 	myGump.AddButton( 240, 170, 4023, 1, 0, 5 );
 	myGump.AddButton( 200, 170, 4017, 1, 0, 6 );
+	myGump.AddText( 20, 110, 0, ""Say \""hi\""\r\nC:\\"" );
+	myGump.AddTextEntry( 20, 130, 150, 20, 0, 7, 0, ""\""a\"""" );
+	myGump.AddHTMLGump( 20, 150, 200, 20, 0, 0, ""<a href=\""x\"">\nb</a>"" );
 //	myGump.NoClose();
 //	myGump.Dispose();
 //	myGump.NoMove();
@@ -126,6 +134,7 @@ public class UOX3Tests
 // TextEntry ID: 4 Page: 1
 // Button ID: 5 Page: 1
 // Button ID: 6 Page: 1
+// TextEntry ID: 7 Page: 1
 
 
 
