@@ -34,7 +34,7 @@ public class UOX3Tests
 
         // The flags that are not allowed are written live, and a second export lists its items once.
         df.GumpProperties.Closeable = df.GumpProperties.Disposeable = df.GumpProperties.Moveable = false;
-        string flagged = Script.Replace("//\tmyGump.NoClose", "\tmyGump.NoClose").Replace("//\tmyGump.Dispose", "\tmyGump.Dispose").Replace("//\tmyGump.NoMove", "\tmyGump.NoMove");
+        string flagged = Script.Replace("//\tmyGump.NoClose", "\tmyGump.NoClose").Replace("//\tmyGump.NoDispose", "\tmyGump.NoDispose").Replace("//\tmyGump.NoMove", "\tmyGump.NoMove");
         Assert.Equal(flagged, Export(df, "Save"));
     }
 
@@ -119,7 +119,7 @@ public class UOX3Tests
 	myGump.AddTextEntry( 20, 130, 150, 20, 0, 7, 0, ""\""a\"""" );
 	myGump.AddHTMLGump( 20, 150, 200, 20, 0, 0, ""<a href=\""x\"">\nb</a>"" );
 //	myGump.NoClose();
-//	myGump.Dispose();
+//	myGump.NoDispose();
 //	myGump.NoMove();
 //	myGump.NoResize();
 	myGump.Send( mySock );
